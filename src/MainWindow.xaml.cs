@@ -474,6 +474,13 @@ namespace IU_LogDataGraph
             return true;
         }
 
+        private string OnPointValueRequested(ZedGraphControl sender, GraphPane pane, CurveItem curve, int iPt)
+        {
+            PointPair point = curve[iPt];
+            XDate time = point.Y;
+            return string.Format("{0}\n{1:f2}", time.DateTime, point.X);
+        }
+
         public string GetStringVersionApp()
         {
             Version version = Assembly.GetExecutingAssembly().GetName().Version;

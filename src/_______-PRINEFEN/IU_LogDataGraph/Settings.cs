@@ -52,6 +52,7 @@ namespace IU_LogDataGraph
         public string GT_BottomHole { get; set; } 	// забой скважины
         public string GT_TubingWell { get; set; }   // фильтр
         public string GT_Filename { get; set; } // имя файла
+        public string GT_DateFacility { get; set; }
 
         public UserSettingClass()
         {
@@ -125,6 +126,18 @@ namespace IU_LogDataGraph
             Properties.Settings.Default.RecentFile3 = RecentFile3;
 
             Properties.Settings.Default.Save();
+        }
+
+        public void InitializeDefaultsGT()
+        {
+            GT_Company = string.Empty;
+            GT_Field = string.Empty;
+            GT_TypeWell = string.Empty;
+            GT_Well = string.Empty;
+            GT_BottomHole = string.Empty;
+            GT_TubingWell = string.Empty;
+            GT_Team = string.Empty;
+            GT_Service = string.Empty;
         }
 
     }
