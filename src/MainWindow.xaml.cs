@@ -1505,6 +1505,8 @@ namespace IU_LogDataGraph
             UpdateProgressBarDelegate updateProgress = new UpdateProgressBarDelegate(pbExec.SetValue);
             int recordLength = fileInfo.logRecordLenght;
             int headerLength = fileInfo.logHeaderLenght;
+            log_DataPos1 = Math.Min(startRec * recordLength + headerLength, logData.Length);
+            log_DataPos2 = log_DataPos1;
             for (int record = startRec; record < countRec; record++)
             {
                 position = record * recordLength + headerLength;
@@ -1513,6 +1515,7 @@ namespace IU_LogDataGraph
                     break;
                 }
                 Array.Copy(logData, position, rec_data, 0, recordLength);
+                log_DataPos2 = position + recordLength;
                 seconds = BitConverter.ToInt32(rec_data, 0);
                 if (seconds == 0)
                 {
@@ -3093,6 +3096,7 @@ namespace IU_LogDataGraph
 
         private void gboxError_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            ShowPanelLogDataErrors();
         }
 
         private void gboxError_KeyDown_F9_Click(object sender, KeyEventArgs e)
@@ -3112,7 +3116,7 @@ namespace IU_LogDataGraph
                 return;
             }
             TabItem tabItem = (TabItem)tabControl.Items[tabIndex];
-            if (tabItem.Name == "tabpageArchive")
+            if (tabItem.Name == "tabpageArchive" || tabItem.Name == "tabpageSearch")
             {
                 IsEnableListTime = true;
                 return;
@@ -3337,6 +3341,10 @@ namespace IU_LogDataGraph
 
         private void listBox_Search_KeyDownClick(object sender, KeyEventArgs e)
         {
+            if (e.Key == Key.Return)
+            {
+                listBox_Search_MouseDoubleClick(sender, null);
+            }
         }
 
         private void Button_OpenLogFile_Click(object sender, RoutedEventArgs e)

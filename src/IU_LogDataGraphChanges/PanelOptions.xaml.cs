@@ -147,7 +147,7 @@ namespace IU_LogDataGraph
 
             ret = float.TryParse(txtMinDepth.Text, out error);
             if (ret == true) {
-                IU_LogDataGraph.Properties.Settings.Default.minErrorDepth = error;
+                this.mainWnd.userSettings.MinErrorDepth = error;
                 txtMinDepth.Background = Brushes.White;
             }
             else {
@@ -157,7 +157,7 @@ namespace IU_LogDataGraph
             
             ret = float.TryParse(txtMaxDepth.Text, out error);
             if (ret == true) {
-                    IU_LogDataGraph.Properties.Settings.Default.maxErrorDepth = error;
+                    this.mainWnd.userSettings.MaxErrorDepth = error;
                     txtMaxDepth.Background = Brushes.White;
                 }
                 else {
@@ -168,7 +168,7 @@ namespace IU_LogDataGraph
 
             ret = int.TryParse(txtMinSpeed.Text, out iError);
             if (ret == true){
-                    IU_LogDataGraph.Properties.Settings.Default.minErrorSpeed = iError;
+                    this.mainWnd.userSettings.MinErrorSpeed = iError;
                     txtMinSpeed.Background = Brushes.White;
                 }
                 else {
@@ -179,7 +179,7 @@ namespace IU_LogDataGraph
 
             ret = int.TryParse(txtMaxSpeed.Text, out iError);
             if (ret == true) {
-                    IU_LogDataGraph.Properties.Settings.Default.maxErrorSpeed = iError;
+                    this.mainWnd.userSettings.MaxErrorSpeed = iError;
                     txtMaxSpeed.Background = Brushes.White;
                 }
                 else {
@@ -190,7 +190,7 @@ namespace IU_LogDataGraph
 
             ret = int.TryParse(txtMinTension.Text, out iError);
             if (ret == true) {
-                IU_LogDataGraph.Properties.Settings.Default.minErrorTension = iError;
+                this.mainWnd.userSettings.MinErrorTension = iError;
                 txtMinTension.Background = Brushes.White;
             }
             else {
@@ -201,7 +201,7 @@ namespace IU_LogDataGraph
 
             ret = int.TryParse(txtMaxTension.Text, out iError);
             if (ret == true){
-                    IU_LogDataGraph.Properties.Settings.Default.maxErrorTension = iError;
+                    this.mainWnd.userSettings.MaxErrorTension = iError;
                     txtMaxTension.Background = Brushes.White;
                 }
                 else{
@@ -211,7 +211,7 @@ namespace IU_LogDataGraph
 
             ret = int.TryParse(txtMinPressure.Text, out iError);
             if (ret == true){
-                    IU_LogDataGraph.Properties.Settings.Default.minErrorPressure = iError;
+                    this.mainWnd.userSettings.MinErrorPressure = iError;
                     txtMinPressure.Background = Brushes.White;
                 }
                 else{
@@ -221,7 +221,7 @@ namespace IU_LogDataGraph
 
             ret = int.TryParse(txtMaxPressure.Text, out iError);
             if (ret == true) {
-                    IU_LogDataGraph.Properties.Settings.Default.maxErrorPressure = iError;
+                    this.mainWnd.userSettings.MaxErrorPressure = iError;
                     txtMaxPressure.Background = Brushes.White;
                 }
                 else {
@@ -350,8 +350,8 @@ namespace IU_LogDataGraph
                 return;
             }
 
-            IU_LogDataGraph.Properties.Settings.Default.PathArchive = txtPathFolder.Text;
-            IU_LogDataGraph.Properties.Settings.Default.BeginArchiveYear = this.yearArchive;
+            this.mainWnd.userSettings.PathArchive = txtPathFolder.Text;
+            this.mainWnd.userSettings.BeginArchiveYear = this.yearArchive;
             this.mainWnd.userSettings.SaveUserSettings();
             
         }
