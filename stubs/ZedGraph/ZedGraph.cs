@@ -9,8 +9,8 @@ using System.Windows.Forms;
 
 namespace ZedGraph
 {
-    public enum AlignH { Left, Center, Right }
-    public enum AlignV { Top, Center, Bottom }
+    public enum AlignH { Left }
+    public enum AlignV { Bottom }
     public enum AxisType { Linear, Date, DateAsOrdinal }
     public enum CoordType { PaneFraction }
     public enum DateUnit { Second, Minute }
