@@ -1358,7 +1358,7 @@ namespace IU_LogDataGraph
                 {
                     maxPress = rec_pressure;
                 }
-                if (userLimits.IsEnableLimitTension && rec_pressure > userLimits.MaxPressure)
+                if (userLimits.IsEnableLimitPressure && rec_pressure > userLimits.MaxPressure)
                 {
                     rec_pressure = userLimits.MaxPressure;
                 }
@@ -1399,6 +1399,7 @@ namespace IU_LogDataGraph
             if (rec_tension < userSettings.MinErrorTension || rec_tension > userSettings.MaxErrorTension)
             {
                 dictErrTen.Add(position_X, rec_tension);
+                CheckErrData++;
             }
             if (rec_tension < minTen)
             {
@@ -1475,6 +1476,7 @@ namespace IU_LogDataGraph
                 if (rec_pressure < userSettings.MinErrorPressure || rec_pressure > userSettings.MaxErrorPressure)
                 {
                     dictErrVal.Add(position_X, rec_pressure);
+                    CheckErrData++;
                 }
                 if (rec_pressure < minPress)
                 {
@@ -1484,7 +1486,7 @@ namespace IU_LogDataGraph
                 {
                     maxPress = rec_pressure;
                 }
-                if (userLimits.IsEnableLimitTension && rec_pressure > userLimits.MaxPressure)
+                if (userLimits.IsEnableLimitPressure && rec_pressure > userLimits.MaxPressure)
                 {
                     rec_pressure = userLimits.MaxPressure;
                 }
@@ -1658,7 +1660,7 @@ namespace IU_LogDataGraph
             }
             if (fileInfo.logTypeOptSensor == TypeOptionalSensors.TYPE_SENSOR_PRESS)
             {
-                if (userLimits.IsEnableLimitTension)
+                if (userLimits.IsEnableLimitPressure)
                 {
                     ScaleMaxValue = userLimits.MaxPressure;
                 }
