@@ -60,6 +60,7 @@ namespace IU_LogDataGraph
         private static List<double> listDepth = new List<double>();
         private static List<double> listSpeed = new List<double>();
         private static List<double> listSAlarm = new List<double>();
+        private static List<byte> listSrcRA = new List<byte>();
         private static List<double> listMMark = new List<double>();
         private static List<DateTime> listTime = new List<DateTime>();
 
@@ -429,7 +430,7 @@ namespace IU_LogDataGraph
                 TextValueD.Text = string.Format(format, date, xdt.DateTime.ToShortTimeString(), listDepth[index]);
                 if (EnableAlarmGraph == TypeSetGraph.ADD_SET_ALARM)
                 {
-                    int alarm = (int)listSAlarm[index] & 5;
+                    int alarm = listSrcRA[index] & 5;
                     if (alarm == 0)
                     {
                         TextValueS.Text = string.Format("{0:f0} м/час\nНет аварий", listSpeed[index]);
@@ -568,6 +569,7 @@ namespace IU_LogDataGraph
             listTen.Clear();
             listSpeed.Clear();
             listSAlarm.Clear();
+            listSrcRA.Clear();
             listVal.Clear();
             if (IsEnableListTime)
             {
@@ -888,7 +890,7 @@ namespace IU_LogDataGraph
                 try
                 {
                     tmpBuffer = File.ReadAllBytes(FullFilename);
-                    CopyJoinToLogData();
+                    return CopyJoinToLogData();
                 }
                 catch (Exception ex)
                 {
@@ -956,7 +958,7 @@ namespace IU_LogDataGraph
             }
             uint signature = BitConverter.ToUInt32(header, 0);
             uint subSignature = BitConverter.ToUInt32(header, 8);
-            if (signature == SIGNATURE_V5x)
+            if (signature == SIGNATURE_V5x || signature == SIGNATURE_RS60)
             {
                 if (subSignature == SIGNATURE_RS60)
                 {
@@ -1035,40 +1037,43 @@ namespace IU_LogDataGraph
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             FillingAllListGraph(log_StartRec, log_CountRec);
-            ShowGraph_Depth();
-            ShowGraph_Speed();
-            ShowGraph_Tension();
-            if (TextValueD != null)
+            this.Dispatcher.Invoke(new Action(() =>
             {
-                masterPane.GraphObjList.Remove(TextValueD);
-            }
-            if (TextValueS != null)
-            {
-                masterPane.GraphObjList.Remove(TextValueS);
-            }
-            if (TextValueT != null)
-            {
-                masterPane.GraphObjList.Remove(TextValueT);
-            }
-            if (TextValueV != null)
-            {
-                masterPane.GraphObjList.Remove(TextValueV);
-            }
-            if (EnableOptSensGraph == TypeSetGraph.ADD_SET_OPT)
-            {
-                ShowGraph_OptVal();
-                if (IsEnableTextValues)
+                ShowGraph_Depth();
+                ShowGraph_Speed();
+                ShowGraph_Tension();
+                if (TextValueD != null)
                 {
-                    InitializeTextValuesPP4();
+                    masterPane.GraphObjList.Remove(TextValueD);
                 }
-            }
-            else if (IsEnableTextValues)
-            {
-                InitializeTextValuesPP3();
-            }
-            masterPane.SetLayout(g, PaneLayout.SingleRow);
-            zedGraph.AxisChange();
-            zedGraph.Invalidate();
+                if (TextValueS != null)
+                {
+                    masterPane.GraphObjList.Remove(TextValueS);
+                }
+                if (TextValueT != null)
+                {
+                    masterPane.GraphObjList.Remove(TextValueT);
+                }
+                if (TextValueV != null)
+                {
+                    masterPane.GraphObjList.Remove(TextValueV);
+                }
+                if (EnableOptSensGraph == TypeSetGraph.ADD_SET_OPT)
+                {
+                    ShowGraph_OptVal();
+                    if (IsEnableTextValues)
+                    {
+                        InitializeTextValuesPP4();
+                    }
+                }
+                else if (IsEnableTextValues)
+                {
+                    InitializeTextValuesPP3();
+                }
+                masterPane.SetLayout(g, PaneLayout.SingleRow);
+                zedGraph.AxisChange();
+                zedGraph.Invalidate();
+            }));
             e.Result = true;
         }
 
@@ -1163,7 +1168,7 @@ namespace IU_LogDataGraph
                 elapsedSeconds = interval.TotalSeconds;
                 if (elapsedSeconds > 1d)
                 {
-                    rec_speed_v2x = path2 / interval.TotalSeconds * 360d;
+                    rec_speed_v2x = path2 / interval.TotalSeconds * 3600d;
                     rec_speed = (int)rec_speed_v2x;
                     if (rec_speed < userSettings.MinErrorSpeed || rec_speed > userSettings.MaxErrorSpeed)
                     {
@@ -1237,11 +1242,11 @@ namespace IU_LogDataGraph
             {
                 rec_optTxtType = optTxtPressure;
                 rec_optValue = rec_val32;
-                if (rec_val32 > ScaleMaxTension)
+                if (rec_val32 > maxPress)
                 {
-                    ScaleMaxTension = rec_ten16;
+                    maxPress = rec_val32;
                 }
-                if (rec_val32 < minPress || rec_val32 > maxPress)
+                if (rec_val32 < userSettings.MinErrorPressure || rec_val32 > userSettings.MaxErrorPressure)
                 {
                     dictErrVal.Add(position_X, rec_val32);
                     CheckErrData++;
@@ -1613,6 +1618,7 @@ namespace IU_LogDataGraph
                 if (EnableAlarmGraph == TypeSetGraph.ADD_SET_ALARM)
                 {
                     listSAlarm.Add(rec_speed_alarm);
+                    listSrcRA.Add(rec_srcRA);
                 }
                 if (EnableOptSensGraph == TypeSetGraph.ADD_SET_OPT)
                 {
@@ -1700,8 +1706,8 @@ namespace IU_LogDataGraph
             else
             {
                 paneD.YAxis.Type = AxisType.Date;
-                paneD.XAxis.Scale.Min = new XDate(dt_min);
-                paneD.XAxis.Scale.Max = new XDate(dt_max);
+                paneD.YAxis.Scale.Min = new XDate(dt_min);
+                paneD.YAxis.Scale.Max = new XDate(dt_max);
                 paneD.YAxis.Scale.MajorStep = 1d;
                 paneD.YAxis.Scale.MinorStep = 0.5;
             }
@@ -2084,7 +2090,7 @@ namespace IU_LogDataGraph
                 MessageBox.Show(ex.Message, ex.Source);
                 return;
             }
-            if (logData == null)
+            if (logData == null || sum_join_files == 0)
             {
                 return;
             }
@@ -2140,7 +2146,7 @@ namespace IU_LogDataGraph
                 }
                 if (index == count)
                 {
-                    log_CountRec = index + startRec;
+                    log_CountRec = index - startRec;
                 }
             }
             else if (node.TypeTimeNode == TypeTimeNodes.HOUR_NODE)
@@ -2156,7 +2162,7 @@ namespace IU_LogDataGraph
                 }
                 if (index == count)
                 {
-                    log_CountRec = index + startRec;
+                    log_CountRec = index - startRec;
                 }
             }
             if (startRec == 0 && fileInfo.logDataVersion == TypeIUVersion.VersionData_3x)
@@ -2200,7 +2206,7 @@ namespace IU_LogDataGraph
                 }
                 if (index == count)
                 {
-                    log_CountRec += index + recCount;
+                    log_CountRec += index - recCount;
                 }
             });
             if (log_StartRec == 0 && fileInfo.logDataVersion != TypeIUVersion.VersionData_5x)
@@ -2332,7 +2338,7 @@ namespace IU_LogDataGraph
                 return;
             }
             uint signature = BitConverter.ToUInt32(logHeader, 0);
-            if (signature == SIGNATURE_V5x)
+            if (signature == SIGNATURE_V5x || signature == SIGNATURE_RS60)
             {
                 try
                 {
@@ -2437,7 +2443,11 @@ namespace IU_LogDataGraph
                     sbFullPath.Clear();
                     sbFullPath.AppendFormat("{0}\\{1}", dir.FullName, file.Name);
                     char[] chName = file.Name.ToCharArray();
-                    int fileYear = int.Parse(new string(chName, 4, 2));
+                    int fileYear;
+                    if (chName.Length < 6 || !int.TryParse(new string(chName, 4, 2), out fileYear))
+                    {
+                        continue;
+                    }
                     int numTeam = 0;
                     int numWell = 0;
                     GetParamsFromHeader(sbFullPath.ToString(), out numTeam, out numWell);
@@ -3411,7 +3421,8 @@ namespace IU_LogDataGraph
             {
                 InitializeGT_Report();
                 masterPane.Title.IsVisible = true;
-                ShowAllGraph();
+                masterPane.SetLayout(g, PaneLayout.SingleRow);
+                zedGraph.Invalidate();
                 mi_DisplayGT_Report.IsChecked = true;
             }
             zedGraph.DoPrint();
@@ -3433,7 +3444,8 @@ namespace IU_LogDataGraph
             {
                 InitializeGT_Report();
                 masterPane.Title.IsVisible = true;
-                ShowAllGraph();
+                masterPane.SetLayout(g, PaneLayout.SingleRow);
+                zedGraph.Invalidate();
                 mi_DisplayGT_Report.IsChecked = true;
             }
             zedGraph.DoPrintPreview();
