@@ -98,6 +98,8 @@ namespace IU_LogDataGraph
 
             txtMinPressure.Text = mainWnd.userSettings.MinErrorPressure.ToString();
             txtMaxPressure.Text = mainWnd.userSettings.MaxErrorPressure.ToString();
+            chBox_DateMoreCurrent.IsChecked = mainWnd.userSettings.IsDateMoreCurrent;
+            chBox_DateLess2017.IsChecked = mainWnd.userSettings.IsDateLess2017;
 
 
             /// Limits  parameters
@@ -347,7 +349,7 @@ namespace IU_LogDataGraph
 
             bool ret = int.TryParse(cbox_Years.Text, out this.yearArchive);
             if (ret == false) {
-                return;
+                this.yearArchive = this.mainWnd.userSettings.BeginArchiveYear;
             }
 
             this.mainWnd.userSettings.PathArchive = txtPathFolder.Text;

@@ -103,18 +103,6 @@ namespace IU_LogDataGraph
             string pArchiveFullPath = txb_PathArch.Text;
             string pLogFullPath = txb_PathLog.Text;
 
-            if (Directory.Exists(pArchiveFullPath))
-            {
-                ptrWindow.userSettings.PathArchive = pArchiveFullPath;
-                ptrWindow.userSettings.PathLogFiles = pLogFullPath;
-                ptrWindow.TreeView_ShowArchiveFiles(ptrWindow.userSettings.BeginArchiveYear);
-            }
-            else
-            {
-                System.Windows.MessageBox.Show("Архив файлов прибора ИУ в папке " + pArchiveFullPath + " не найден.\n" +
-                                                "Попробуйте другую папку.");
-            }
-
             if(rbBegin2017.IsChecked == true)
             {
                 ptrWindow.userSettings.IsDateLess2017 = false;
@@ -193,36 +181,57 @@ namespace IU_LogDataGraph
             ptrWindow.userSettings.IsTapeDrive = (bool)chbIsTapeDrive.IsChecked;
             ptrWindow.userSettings.IsRelayAlarm = (bool)chbIsRelayAlarm.IsChecked;
             ptrWindow.userSettings.IsNegativeSpeed = (bool)cbIsNegative.IsChecked;
-            ptrWindow.userSettings.RadiusTape = Double.Parse(txb_RadiusTape.Text);
-            ptrWindow.userSettings.PassesTape = Int32.Parse(txb_PassesTape.Text);
-            ptrWindow.userSettings.PartRadius = Int32.Parse(txb_PartRadius.Text);
-            ptrWindow.userSettings.MinErrorDepth = Double.Parse(txb_MinDepth.Text);
-            ptrWindow.userSettings.MaxErrorDepth = Double.Parse(txb_MaxDepth.Text);
-            ptrWindow.userSettings.MinErrorSpeed = Int32.Parse(txb_MinSpeed.Text);
-            ptrWindow.userSettings.MaxErrorSpeed = Int32.Parse(txb_MaxSpeed.Text);
-            ptrWindow.userSettings.MinErrorTension = Int32.Parse(txb_MinTension.Text);
-            ptrWindow.userSettings.MaxErrorTension = Int32.Parse(txb_MaxTension.Text);
-            ptrWindow.userSettings.MinErrorPressure = Int32.Parse(txb_PressMin.Text);
-            ptrWindow.userSettings.MaxErrorPressure = Int32.Parse(txb_PressMax.Text);
-            ptrWindow.userLimits.IsEnableLimitDepth = (bool)checkBoxLimitsDepth.IsChecked;
-            ptrWindow.userLimits.IsEnableLimitSpeed = (bool)checkBoxLimitsSpeed.IsChecked;
-            ptrWindow.userLimits.IsEnableLimitTension = (bool)checkBoxLimitsTension.IsChecked;
-            ptrWindow.userLimits.IsEnableLimitPressure = (bool)cbLimitsPressure.IsChecked;
-            ptrWindow.userLimits.MinDepth = float.Parse(txtLimitsDepthMin.Text);
-            ptrWindow.userLimits.MaxDepth = float.Parse(txtLimitsDepthMax.Text);
-            ptrWindow.userLimits.MinSpeed = Int32.Parse(txtLimitsSpeedMin.Text);
-            ptrWindow.userLimits.MaxSpeed = Int32.Parse(txtLimitsSpeedMax.Text);
-            ptrWindow.userLimits.MinTension = Int32.Parse(txtLimitsTensionMin.Text);
-            ptrWindow.userLimits.MaxTension = Int32.Parse(txtLimitsTensionMax.Text);
-            ptrWindow.userLimits.MinPressure = Int32.Parse(txtLimitsPressureMin.Text);
-            ptrWindow.userLimits.MaxPressure = Int32.Parse(txtLimitsPressureMax.Text);
-            ptrWindow.userSettings.BeginArchiveYear = Int32.Parse(cb_beginYear.Text);
-            ptrWindow.userSettings.IsSaveConfOnClosed = (bool)checkBoxEnaSaveConf.IsChecked;
-            ptrWindow.userSettings.IsLogData = (bool)checkBoxEnaLog.IsChecked;
-            ptrWindow.userSettings.IsLogError = (bool)checkBoxEnaError.IsChecked;
-            ptrWindow.userSettings.RA_Color = colorPickerRA.SelectedColor.ToArgb();
-            ptrWindow.userSettings.RA_Width = float.Parse(textBoxRAWidth.Text);
+            try
+            {
+                ptrWindow.userSettings.RadiusTape = Double.Parse(txb_RadiusTape.Text);
+                ptrWindow.userSettings.PassesTape = Int32.Parse(txb_PassesTape.Text);
+                ptrWindow.userSettings.PartRadius = Int32.Parse(txb_PartRadius.Text);
+                ptrWindow.userSettings.MinErrorDepth = Double.Parse(txb_MinDepth.Text);
+                ptrWindow.userSettings.MaxErrorDepth = Double.Parse(txb_MaxDepth.Text);
+                ptrWindow.userSettings.MinErrorSpeed = Int32.Parse(txb_MinSpeed.Text);
+                ptrWindow.userSettings.MaxErrorSpeed = Int32.Parse(txb_MaxSpeed.Text);
+                ptrWindow.userSettings.MinErrorTension = Int32.Parse(txb_MinTension.Text);
+                ptrWindow.userSettings.MaxErrorTension = Int32.Parse(txb_MaxTension.Text);
+                ptrWindow.userSettings.MinErrorPressure = Int32.Parse(txb_PressMin.Text);
+                ptrWindow.userSettings.MaxErrorPressure = Int32.Parse(txb_PressMax.Text);
+                ptrWindow.userLimits.IsEnableLimitDepth = (bool)checkBoxLimitsDepth.IsChecked;
+                ptrWindow.userLimits.IsEnableLimitSpeed = (bool)checkBoxLimitsSpeed.IsChecked;
+                ptrWindow.userLimits.IsEnableLimitTension = (bool)checkBoxLimitsTension.IsChecked;
+                ptrWindow.userLimits.IsEnableLimitPressure = (bool)cbLimitsPressure.IsChecked;
+                ptrWindow.userLimits.MinDepth = float.Parse(txtLimitsDepthMin.Text);
+                ptrWindow.userLimits.MaxDepth = float.Parse(txtLimitsDepthMax.Text);
+                ptrWindow.userLimits.MinSpeed = Int32.Parse(txtLimitsSpeedMin.Text);
+                ptrWindow.userLimits.MaxSpeed = Int32.Parse(txtLimitsSpeedMax.Text);
+                ptrWindow.userLimits.MinTension = Int32.Parse(txtLimitsTensionMin.Text);
+                ptrWindow.userLimits.MaxTension = Int32.Parse(txtLimitsTensionMax.Text);
+                ptrWindow.userLimits.MinPressure = Int32.Parse(txtLimitsPressureMin.Text);
+                ptrWindow.userLimits.MaxPressure = Int32.Parse(txtLimitsPressureMax.Text);
+                ptrWindow.userSettings.BeginArchiveYear = Int32.Parse(cb_beginYear.Text);
+                ptrWindow.userSettings.IsSaveConfOnClosed = (bool)checkBoxEnaSaveConf.IsChecked;
+                ptrWindow.userSettings.IsLogData = (bool)checkBoxEnaLog.IsChecked;
+                ptrWindow.userSettings.IsLogError = (bool)checkBoxEnaError.IsChecked;
+                ptrWindow.userSettings.RA_Color = colorPickerRA.SelectedColor.ToArgb();
+                ptrWindow.userSettings.RA_Width = float.Parse(textBoxRAWidth.Text);
+            }
+            catch (Exception ex)
+            {
+                System.Windows.MessageBox.Show(ex.Message);
+                ptrWindow.userSettings.LoadUserSettings();
+                ptrWindow.userLimits.LoadUserSettings();
+                return;
+            }
             ptrWindow.userSettings.radioButton_TreeView = cbBoxRadioSetTreeView.SelectedIndex;
+            ptrWindow.userSettings.PathLogFiles = pLogFullPath;
+            if (Directory.Exists(pArchiveFullPath))
+            {
+                ptrWindow.userSettings.PathArchive = pArchiveFullPath;
+                ptrWindow.TreeView_ShowArchiveFiles(ptrWindow.userSettings.BeginArchiveYear);
+            }
+            else
+            {
+                System.Windows.MessageBox.Show("Архив файлов прибора ИУ в папке " + pArchiveFullPath + " не найден.\n" +
+                                                "Попробуйте другую папку.");
+            }
 
 
             if (ptrWindow.userLimits.IsEnableLimitScale)

@@ -47,7 +47,7 @@ namespace IU_LogDataGraph.Panels
             resChkTubingWell = rWindow.userSettings.GT_TubingWell.Length > 3;
             resChkNumberTeam = rWindow.userSettings.GT_Team.Length > 3;
 
-            if (resChkCompany && resChkField && resChkTypeWell && resChkNumberWell && resChkBottom && resChkService && resChkNumberTeam)
+            if (resChkCompany && resChkField && resChkTypeWell && resChkNumberWell && resChkBottom && resChkService && resChkTubingWell && resChkNumberTeam)
             {
                return true;
             }
