@@ -3797,7 +3797,7 @@ namespace IU_LogDataGraph
             new PanelAbout(this) { Owner = this }.ShowDialog();
         }
 
-        private void MenuItem_BrifHelp_Click(object sender, RoutedEventArgs e)
+        private void MenuItem_BriefHelp_Click(object sender, RoutedEventArgs e)
         {
             PanelBriefInfo panelBriefInfo = new PanelBriefInfo();
             panelBriefInfo.Show();
