@@ -32,17 +32,16 @@ namespace IU_LogDataGraph
         public string GetIUConfiguration()
         {
             int v = 0;
-            int conf = (int)logIUConfiguration;
-            switch (conf)
+            switch (logIUConfiguration)
             {
-                case 0: v = 0; break;// неизвестно
-                case 17: v = 1; break;// ТРШ
-                case 18: v = 2; break;// Электродная проволока
-                case 24: v = 3; break;// 'Устьевая
-                case 33: v = 4; break;// 'ТРШ + электродный датчик
-                case 34: v = 5; break;// 'электродная леска + электродный датчик
-                case 129: v = 6; break;// 'ТРШ + гамма м.
-                case 130: v = 7; break;// 'электродная леска + гамма м.
+                case TypeIUConfig.None: v = 0; break;// неизвестно
+                case TypeIUConfig.Cfg_3Roll: v = 1; break;// ТРШ
+                case TypeIUConfig.Cfg_Wire: v = 2; break;// Электродная проволока
+                case TypeIUConfig.Cfg_Wellhead: v = 3; break;// 'Устьевая
+                case TypeIUConfig.Cfg_3Roll_EM: v = 4; break;// 'ТРШ + электродный датчик
+                case TypeIUConfig.Cfg_Wire_EM: v = 5; break;// 'электродная леска + электродный датчик
+                case TypeIUConfig.Cfg_3Roll_HM: v = 6; break;// 'ТРШ + гамма м.
+                case TypeIUConfig.Cfg_Wire_HM: v = 7; break;// 'электродная леска + гамма м.
                 default: v = 0; break;
             }
 

@@ -430,23 +430,23 @@ namespace IU_LogDataGraph
                 TextValueD.Text = string.Format(format, date, xdt.DateTime.ToShortTimeString(), listDepth[index]);
                 if (EnableAlarmGraph == TypeSetGraph.ADD_SET_ALARM)
                 {
-                    int alarm = listSrcRA[index] & 5;
-                    if (alarm == 0)
+                    TypeIURelayAlarms alarm = (TypeIURelayAlarms)listSrcRA[index] & (TypeIURelayAlarms.ALARM_TENSION | TypeIURelayAlarms.ALARM_DEPTH);
+                    if (alarm == TypeIURelayAlarms.ALARM_NONE)
                     {
                         TextValueS.Text = string.Format("{0:f0} м/час\nНет аварий", listSpeed[index]);
                     }
                     else
                     {
                         string alarmText = null;
-                        if (alarm == 1)
+                        if (alarm == TypeIURelayAlarms.ALARM_TENSION)
                         {
                             alarmText = "Натяжен";
                         }
-                        else if (alarm == 4)
+                        else if (alarm == TypeIURelayAlarms.ALARM_DEPTH)
                         {
                             alarmText = "Глубина";
                         }
-                        else if (alarm == 5)
+                        else if (alarm == (TypeIURelayAlarms.ALARM_TENSION | TypeIURelayAlarms.ALARM_DEPTH))
                         {
                             alarmText = "Гл, Нат";
                         }
@@ -751,7 +751,7 @@ namespace IU_LogDataGraph
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
                 return false;
             }
             return true;
@@ -769,7 +769,7 @@ namespace IU_LogDataGraph
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.Message.ToString());
+                        MessageBox.Show(ex.Message);
                         return false;
                     }
                 }
@@ -803,9 +803,9 @@ namespace IU_LogDataGraph
                 fileInfo.logHeaderLenght = 96;
                 fileInfo.logRecordLenght = 20;
                 int seconds = BitConverter.ToInt32(data, 16);
-                DateTime dateBegin = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * 10000000L));
+                DateTime dateBegin = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * TimeSpan.TicksPerSecond));
                 seconds = BitConverter.ToInt32(data, 20);
-                DateTime dateEnd = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * 10000000L));
+                DateTime dateEnd = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * TimeSpan.TicksPerSecond));
                 dateTripping = string.Format("{0}", dateBegin.ToShortDateString());
                 TimeSpan duration = dateEnd.Subtract(dateBegin);
                 fileInfo.logDurationRam = string.Format("{0} час {1} мин", duration.Hours, duration.Minutes);
@@ -894,7 +894,7 @@ namespace IU_LogDataGraph
                 }
                 catch (Exception ex)
                 {
-                    MessageBox.Show(ex.Message.ToString());
+                    MessageBox.Show(ex.Message);
                     return false;
                 }
             }
@@ -951,7 +951,7 @@ namespace IU_LogDataGraph
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(ex.Message.ToString());
+                        MessageBox.Show(ex.Message);
                         return;
                     }
                 }
@@ -970,9 +970,9 @@ namespace IU_LogDataGraph
                 }
                 fileInfo.logTypeOptSensor = (TypeOptionalSensors)header[28];
                 int seconds = BitConverter.ToInt32(header, 16);
-                DateTime dateBegin = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * 10000000L));
+                DateTime dateBegin = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * TimeSpan.TicksPerSecond));
                 seconds = BitConverter.ToInt32(header, 20);
-                DateTime dateEnd = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * 10000000L));
+                DateTime dateEnd = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * TimeSpan.TicksPerSecond));
                 TimeSpan duration = dateEnd.Subtract(dateBegin);
                 fileInfo.logDurationRam = string.Format("{0} час {1} мин", duration.Hours, duration.Minutes);
                 return;
@@ -1222,7 +1222,7 @@ namespace IU_LogDataGraph
             }
             rec_optType = (TypeOptionalSensors)data[11];
             rec_val32 = BitConverter.ToInt32(data, 12);
-            if ((int)rec_optType == 0)
+            if (rec_optType == TypeOptionalSensors.TYPE_SENSOR_NONE)
             {
                 rec_optTxtType = optTxtNotPresent;
                 rec_optValue = 0d;
@@ -1330,7 +1330,7 @@ namespace IU_LogDataGraph
                 rec_mmark = 0f;
             }
             rec_optType = (TypeOptionalSensors)data[17];
-            if ((int)rec_optType == 0)
+            if (rec_optType == TypeOptionalSensors.TYPE_SENSOR_NONE)
             {
                 rec_optTxtType = optTxtNotPresent;
                 rec_optValue = 0d;
@@ -1456,7 +1456,7 @@ namespace IU_LogDataGraph
             {
                 rec_mmark = rec_depth;
             }
-            if ((int)fileInfo.logTypeOptSensor == 0)
+            if (fileInfo.logTypeOptSensor == TypeOptionalSensors.TYPE_SENSOR_NONE)
             {
                 rec_optTxtType = optTxtNotPresent;
                 rec_optValue = 0d;
@@ -1530,7 +1530,7 @@ namespace IU_LogDataGraph
                     CheckErrTime++;
                     continue;
                 }
-                rec_dt = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * 10000000L));
+                rec_dt = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(seconds * TimeSpan.TicksPerSecond));
                 if (rec_dt.Year > dt1x.Year || rec_dt.Year < 2017)
                 {
                     dictErrTime.Add(position, seconds);
@@ -1689,8 +1689,8 @@ namespace IU_LogDataGraph
                     return null;
                 }), null);
             }
-            dt_min = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(minDT * 10000000L));
-            dt_max = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(maxDT * 10000000L));
+            dt_min = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(minDT * TimeSpan.TicksPerSecond));
+            dt_max = new DateTime(1970, 1, 1).Add(TimeSpan.FromTicks(maxDT * TimeSpan.TicksPerSecond));
         }
 
         private void ShowGraph_Depth()
@@ -1908,11 +1908,11 @@ namespace IU_LogDataGraph
                 txt_InfoNumIUpanel.Text = "---";
                 txt_InfoTypeCfg.Text = "---";
             }
-            txt_InfoErrDT.Text = dictErrTime.Count().ToString();
-            txt_InfoErrDepth.Text = dictErrDepth.Count().ToString();
-            txt_InfoErrSpeed.Text = dictErrSpeed.Count().ToString();
-            txt_InfoErrTen.Text = dictErrTen.Count().ToString();
-            txt_InfoErrVal.Text = dictErrVal.Count().ToString();
+            txt_InfoErrDT.Text = dictErrTime.Count.ToString();
+            txt_InfoErrDepth.Text = dictErrDepth.Count.ToString();
+            txt_InfoErrSpeed.Text = dictErrSpeed.Count.ToString();
+            txt_InfoErrTen.Text = dictErrTen.Count.ToString();
+            txt_InfoErrVal.Text = dictErrVal.Count.ToString();
         }
 
         private void ShowSummarizingResult()
@@ -1967,11 +1967,11 @@ namespace IU_LogDataGraph
                 txt_ErrData.Background = Brushes.White;
                 txt_ErrData.Text = "НЕТ";
             }
-            txt_InfoErrDT.Text = dictErrTime.Count().ToString();
-            txt_InfoErrDepth.Text = dictErrDepth.Count().ToString();
-            txt_InfoErrSpeed.Text = dictErrSpeed.Count().ToString();
-            txt_InfoErrTen.Text = dictErrTen.Count().ToString();
-            txt_InfoErrVal.Text = dictErrVal.Count().ToString();
+            txt_InfoErrDT.Text = dictErrTime.Count.ToString();
+            txt_InfoErrDepth.Text = dictErrDepth.Count.ToString();
+            txt_InfoErrSpeed.Text = dictErrSpeed.Count.ToString();
+            txt_InfoErrTen.Text = dictErrTen.Count.ToString();
+            txt_InfoErrVal.Text = dictErrVal.Count.ToString();
             FillingTabPageInfo();
             TimeSpan elapsed = DateTime.Now.Subtract(dt1x);
             txt_ETime.Text = string.Format("{0:N0} ms ({1:F1} сек)", elapsed.TotalMilliseconds, elapsed.TotalSeconds);
@@ -3763,7 +3763,7 @@ namespace IU_LogDataGraph
             MenuItem menuItem = (MenuItem)sender;
             if (menuItem.IsChecked)
             {
-                if ((int)fileInfo.logTypeOptSensor != 0)
+                if (fileInfo.logTypeOptSensor != TypeOptionalSensors.TYPE_SENSOR_NONE)
                 {
                     EnableOptSensGraph = TypeSetGraph.ADD_SET_OPT;
                 }
