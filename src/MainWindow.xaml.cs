@@ -1016,11 +1016,7 @@ namespace IU_LogDataGraph
                 {
                     pbExec.Maximum = log_CountRec / 10d;
                 }
-                int length = userSettings.GT_Filename.Length;
-                char[] reportFilename = userSettings.GT_Filename.ToCharArray(0, length);
-                length = fileInfo.logFileName.Length;
-                char[] currentFilename = fileInfo.logFileName.ToCharArray(0, length);
-                bool isSameFile = reportFilename.SequenceEqual(currentFilename);
+                bool isSameFile = userSettings.GT_Filename == fileInfo.logFileName;
                 if (!isSameFile)
                 {
                     sbGT_Report.Clear();
